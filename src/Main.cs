@@ -11,13 +11,14 @@ namespace SimpleIO
     public class Main : System.Windows.Forms.Form
     {
 
-        // Form overrides dispose to clean up the component list.
+        // Form overrides dispose to clean up the component list and close the card.
         protected override void Dispose(bool disposing)
         {
             if (disposing && components is object)
             {
                 components.Dispose();
             }
+            WeCrd.we_CloseCard(hCard);
             base.Dispose(disposing);
         }
 
@@ -375,13 +376,13 @@ namespace SimpleIO
                 _ = Interaction.MsgBox("Error # " + StringType.FromInteger(RetValue) + " occurred.");
             }
 
-            lblInValue.Text = StringType.FromInteger(CurValue);
+            lblInValue.Text = RetValue < 0 ? "" : StringType.FromInteger(CurValue);
         }
 
         private void btnWrite_Click(object sender, EventArgs e)
         {
             int RetValue;
-            int CurValue = checked((int)Math.Round(Conversion.Val(txtOutValue.Text)));
+            int CurValue = checked((int)Math.Round(Math.Min(Math.Max(Conversion.Val(txtOutValue.Text), int.MinValue), int.MaxValue)));
             RetValue = WeCrd.we_OutputValue(hCard, 1, CurValue);
             if (RetValue < 0)
             {

@@ -108,3 +108,11 @@ int we_InputValue(int handle, int port, int *value)
     *value = values[port - 1];
     return WECRD_SUCCESS;
 }
+
+int we_CloseCard(int handle)
+{
+    if (!opened || handle != 0)
+        return WECRD_INVALID_HANDLE;
+    opened = 0;
+    return WECRD_SUCCESS;
+}
