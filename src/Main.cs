@@ -61,14 +61,7 @@ namespace SimpleIO
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                if (_Frame1 != null)
-                {
-                }
-
                 _Frame1 = value;
-                if (_Frame1 != null)
-                {
-                }
             }
         }
 
@@ -85,14 +78,7 @@ namespace SimpleIO
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                if (_Frame2 != null)
-                {
-                }
-
                 _Frame2 = value;
-                if (_Frame2 != null)
-                {
-                }
             }
         }
 
@@ -135,14 +121,7 @@ namespace SimpleIO
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                if (_txtOutValue != null)
-                {
-                }
-
                 _txtOutValue = value;
-                if (_txtOutValue != null)
-                {
-                }
             }
         }
 
@@ -159,14 +138,7 @@ namespace SimpleIO
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                if (_Label4 != null)
-                {
-                }
-
                 _Label4 = value;
-                if (_Label4 != null)
-                {
-                }
             }
         }
 
@@ -183,14 +155,7 @@ namespace SimpleIO
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                if (_lblInValue != null)
-                {
-                }
-
                 _lblInValue = value;
-                if (_lblInValue != null)
-                {
-                }
             }
         }
 
@@ -207,14 +172,7 @@ namespace SimpleIO
             [MethodImpl(MethodImplOptions.Synchronized)]
             set
             {
-                if (_Label2 != null)
-                {
-                }
-
                 _Label2 = value;
-                if (_Label2 != null)
-                {
-                }
             }
         }
 
